@@ -1,0 +1,25 @@
+namespace Dev.Nordadex.Itchio
+{
+    public abstract class ClientBase
+    {
+        private const string API_URL_BASE = "https://itch.io/api";
+        private const string API_URL_VERSION = "1";
+
+        protected string ApiKey = "";
+
+        protected string UserCredentialsEndpoint()
+        {
+            return $"{API_URL_BASE}/{API_URL_VERSION}/{ApiKey}/credentials/info";
+        }
+
+        protected string UserGamesEndpoint()
+        {
+            return $"{API_URL_BASE}/{API_URL_VERSION}/{ApiKey}/my-games";
+        }
+
+        protected string UserProfileEndpoint()
+        {
+            return $"{API_URL_BASE}/{API_URL_VERSION}/{ApiKey}/me";
+        }
+    }
+}

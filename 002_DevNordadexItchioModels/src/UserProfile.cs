@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace Dev.Nordadex.Itchio.Models
+{
+    public class UserProfile
+    {
+        [JsonProperty("user")]
+        public UserInfo Info { get; set; }
+    }
+}

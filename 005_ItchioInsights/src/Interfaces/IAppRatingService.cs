@@ -1,0 +1,8 @@
+using System.Threading.Tasks;
+
+namespace ItchioInsights.Interfaces;
+
+public interface IAppRatingService
+{
+    Task Show();
+}

@@ -1,0 +1,16 @@
+namespace ItchioInsights.Interfaces;
+
+using Dev.Nordadex.Itchio.Models;
+using ItchioInsights.Models.Session;
+
+public interface ISessionService
+{
+    bool CreateSession(string authToken, UserProfile userProfile);
+    UserSession GetSession(string sessionId);
+    string GetCurrentSessionId();
+    bool ActivateSession(string sessionId);
+    bool DeactivateCurrentSession();
+    int GetSessionsCount();
+    bool SaveCurrentSession();
+    bool DeleteSession(string sessionId);
+}

@@ -1,0 +1,15 @@
+using CommunityToolkit.Maui.Views;
+using ItchioInsights.Mobile.Popups;
+using Microsoft.Extensions.Logging;
+using Microsoft.Maui.Controls.Shapes;
+
+
+namespace ItchioInsights.Mobile.Pages;
+[XamlCompilation(XamlCompilationOptions.Compile)]
+public partial class GamesPage : ContentPage
+{
+    public GamesPage()
+    {
+        InitializeComponent();
+    }
+}
