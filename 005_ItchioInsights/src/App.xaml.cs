@@ -40,17 +40,17 @@ public class App : Microsoft.Maui.Controls.Application
         };
 
         var resources = new ResourceDictionary();
+        Resources = resources;
         foreach (var resourcePath in resourcePaths)
         {
             var dictionary = new ResourceDictionary();
-            dictionary.SetAndLoadSource(
+            ResourceDictionaryHelpers.LoadFromSource(
+                dictionary,
                 new Uri(resourcePath + ";assembly=ItchioInsights.Mobile", UriKind.RelativeOrAbsolute),
                 resourcePath,
                 typeof(App).Assembly,
                 null);
             resources.MergedDictionaries.Add(dictionary);
         }
-
-        Resources = resources;
     }
 }

@@ -1,7 +1,7 @@
 namespace ItchioInsights.Interfaces;
 
 using Dev.Nordadex.Itchio.Models;
-using ItchioInsights.Models.Session;
+using ItchioInsights.Services;
 
 public interface ISessionService
 {

@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Xamarin.Essentials;
+using Microsoft.Maui.Storage;
 using ZipHelperLib;
 
 namespace ItchioInsights.Services
@@ -49,7 +49,7 @@ namespace ItchioInsights.Services
                 _localMetrics = metrics;
                 SaveMetrics(_localMetrics);
                 var timeStamp = DateTime.UtcNow;
-                if (long.TryParse(_localMetrics.timestamp, out var l))
+                if (long.TryParse(_localMetrics.Timestamp, out var l))
                     timeStamp = new DateTime(l);
                 SaveTimestamp(timeStamp);
                 return _localMetrics;

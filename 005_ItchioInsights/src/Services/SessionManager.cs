@@ -1,6 +1,6 @@
 using System.Collections.Concurrent;
 using System.Threading.Tasks;
-using Xamarin.Essentials;
+using Microsoft.Maui.Storage;
 
 namespace ItchioInsights.Services
 {

@@ -2,7 +2,6 @@ using ItchioInsights.Models;
 using System.Collections.Generic;
 using Dev.Nordadex.Itchio.Models;
 using Newtonsoft.Json;
-using Xamarin.Essentials;
 
 namespace ItchioInsights.Services
 {

@@ -9,7 +9,6 @@ public class GameDetailsViewModel : BaseViewModel
 {
     private bool _isLoaded = false;
     private GameDetails _gameDetails;
-    private Game _selectedGame;
 
 	public GameDetailsViewModel(ISessionService sessionService, IAppNavigationService navigationService, IAnalyticsService analyticsService, 
         IAppRatingService appRatingService, ICacheService cacheService, IBrowserService browserService) : 
@@ -31,8 +30,8 @@ public class GameDetailsViewModel : BaseViewModel
 
     public Game SelectedGame
     {
-        get => _selectedGame;
-        set { _selectedGame = value; OnPropertyChanged(nameof(SelectedGame)); }
+        get => _cache.SelectedGame;
+        set { _cache.SelectedGame = value; OnPropertyChanged(nameof(SelectedGame)); }
     }
 
     public ICommand GoToGamesPage { get; set; }

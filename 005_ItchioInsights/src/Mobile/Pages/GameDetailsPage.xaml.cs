@@ -1,7 +1,6 @@
 using Dev.Nordadex.Itchio.Models;
-using ItchioInsights.Metrics.Collector;
 using ItchioInsights.Metrics.Models;
-using ItchioInsights.Mobile.ViewModels;
+using ItchioInsights.ViewModels;
 using Microsoft.Extensions.Logging;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
@@ -13,21 +12,15 @@ namespace ItchioInsights.Mobile.Pages;
 public partial class GameDetailsPage : ContentPage
 {
     private readonly GameDetailsViewModel _viewModel;
-    private readonly MetricsCollectorService? _metricsCollector;
     private readonly ILogger<GameDetailsPage>? _logger;
-
-    // Store for the currently selected period
-    private AnalyticsSummaryPeriod _currentPeriod = AnalyticsSummaryPeriod.AllTime;
 
     public GameDetailsPage(
         GameDetailsViewModel viewModel,
-        MetricsCollectorService? metricsCollector = null,
         ILogger<GameDetailsPage>? logger = null)
     {
         InitializeComponent();
 
         _viewModel = viewModel ?? throw new ArgumentNullException(nameof(viewModel));
-        _metricsCollector = metricsCollector;
         _logger = logger;
 
         BindingContext = _viewModel;
@@ -43,7 +36,7 @@ public partial class GameDetailsPage : ContentPage
         // Explicitly load data when the page appears
         if (_viewModel != null && _viewModel.SelectedGame != null)
         {
-            _viewModel.LoadStatsCommand.Execute(null);
+            _viewModel.Setup();
         }
     }
 }

@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Views;
-using ItchioInsights.Mobile.Popups;
 using Microsoft.Extensions.Logging;
 using Microsoft.Maui.Controls.Shapes;
 

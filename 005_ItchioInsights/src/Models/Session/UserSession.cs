@@ -6,7 +6,7 @@ namespace ItchioInsights.Models.Session;
 public class SessionStore
 {
     public string? CurrentSessionId { get; set; }
-    public Dictionary<string, UserSession> Sessions { get; set; } = new Dictionary<string, UserSession>();
+    public Dictionary<string, Services.UserSession> Sessions { get; set; } = new Dictionary<string, Services.UserSession>();
 }
 
 public class UserSession
