@@ -64,7 +64,7 @@ namespace ItchioInsights.Mobile.Pages
 
 				var details = new Grid
 				{
-					Padding = (Thickness)FindResource("szTiny"),
+					Padding = new Thickness((double)FindResource("szTiny")),
 					BackgroundColor = Colors.Transparent,
 					InputTransparent = true,
 				};

@@ -21,6 +21,8 @@ public partial class GamesPage : ContentPage {
     _viewModel = gamesViewModel;
 
     this.InitializeComponent();
+    colGames.ItemTemplate = new DataTemplate(new dg().LoadDataTemplate);
+    colGames.EmptyViewTemplate = new DataTemplate(LoadEmptyViewTemplate);
   }
 
   /// <summary>
