@@ -1,8 +1,12 @@
+using System;
+
 namespace Dev.Nordadex.Itchio
 {
     public abstract class ClientBase
     {
-        private const string API_URL_BASE = "https://itch.io/api";
+        // ITCHIO_API_URL points the client at another server (the stand-in in stubs/).
+        private static string API_URL_BASE =>
+            Environment.GetEnvironmentVariable("ITCHIO_API_URL") ?? "https://itch.io/api";
         private const string API_URL_VERSION = "1";
 
         protected string ApiKey = "";

@@ -15,9 +15,11 @@ namespace ItchioInsights.Configuration
 
         public const string PrivacyUrl = @"https://www.google.com/privacy";
 
-        // Absolute URLs
-        public const string MetricsDownloadUrl = "https://metrics.example/api/v1/metrics/download";
-        public const string MetricsTimestampDownloadUrl = "https://metrics.example/api/v1/metrics/timestamp";
+        // Absolute URLs; ITCHIO_INSIGHTS_METRICS_URL points them at another server (the stand-in in stubs/).
+        public static string MetricsApiUrl =>
+            System.Environment.GetEnvironmentVariable("ITCHIO_INSIGHTS_METRICS_URL") ?? "https://metrics.example";
+        public static string MetricsDownloadUrl => MetricsApiUrl + "/api/v1/metrics/download";
+        public static string MetricsTimestampDownloadUrl => MetricsApiUrl + "/api/v1/metrics/timestamp";
 
         public const string BuildConfiguration = "RELEASE";
     }

@@ -1,3 +1,4 @@
+using ItchioInsights.Configuration;
 using ItchioInsights.Interfaces;
 using ItchioInsights.Metrics.Models;
 using Newtonsoft.Json;
@@ -80,7 +81,7 @@ internal class MetricsService : IMetricsService
 
     private async Task<MetricsBundle?> DownloadMetricsAsync()
     {
-        var response = await _httpClient.GetAsync("https://metrics-api.example/api/v1/metrics/download");
+        var response = await _httpClient.GetAsync(AppConfiguration.MetricsDownloadUrl);
         var content = await response.Content.ReadAsByteArrayAsync();
         var compressed = ZipHelperLib.ZipHelper.Unzip(content);
         var deserialized = JsonConvert.DeserializeObject<MetricsBundle>(compressed);
@@ -91,7 +92,7 @@ internal class MetricsService : IMetricsService
     {
         try
         {
-            var response = await _httpClient.GetAsync("https://metrics-api.example/api/v1/metrics/timestamp");
+            var response = await _httpClient.GetAsync(AppConfiguration.MetricsTimestampDownloadUrl);
             var timestamp = await response.Content.ReadAsStringAsync();
             timestamp = timestamp.Replace("\"", "");
             if (long.TryParse(timestamp, out long parsedTimestamp))

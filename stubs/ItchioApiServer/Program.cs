@@ -1,0 +1,1 @@
+ItchioInsights.Stubs.ItchioApiServer.Create(args).Run();

@@ -1,0 +1,1 @@
+ItchioInsights.Stubs.MetricsServer.Create(args).Run();
