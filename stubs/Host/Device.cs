@@ -59,10 +59,15 @@ public sealed class PrintingShare : IShare
 
 /// <summary>
 /// The phone's network: with it off, Connectivity reports no internet and every HTTP request of
-/// the process goes to a closed port, as it fails on a phone without network.
+/// the process goes to a closed port, as it fails on a phone without network. The process's
+/// HttpClients keep the first proxy they see, so every instance asks the newest phone's network.
 /// </summary>
 public sealed class Network : IConnectivity, IWebProxy
 {
+    static Network s_current;
+
+    public Network() => s_current = this;
+
     public bool IsOn { get; set; } = true;
     public NetworkAccess NetworkAccess => IsOn ? NetworkAccess.Internet : NetworkAccess.None;
     public IEnumerable<ConnectionProfile> ConnectionProfiles =>
@@ -71,7 +76,7 @@ public sealed class Network : IConnectivity, IWebProxy
 
     public ICredentials Credentials { get; set; }
     public Uri GetProxy(Uri destination) => new("http://127.0.0.1:9");
-    public bool IsBypassed(Uri host) => IsOn;
+    public bool IsBypassed(Uri host) => s_current.IsOn;
 }
 
 public sealed class AssemblyAppInfo(Assembly app) : IAppInfo

@@ -17,8 +17,11 @@ public sealed class Phone
     public Shell Shell => Window?.Page as Shell;
     public Page CurrentPage => Shell?.CurrentPage;
 
+    public string PreferencesFile { get; }
+
     public Phone(string preferencesFile)
     {
+        PreferencesFile = preferencesFile;
         DispatcherProvider.SetCurrent(Ui);
         typeof(MainThread).GetMethod("SetCustomImplementation", BindingFlags.Static | BindingFlags.NonPublic)!
             .Invoke(null, [() => Ui.IsMainThread, (Action<Action>)(action => ((IDispatcher)Ui).Dispatch(action))]);

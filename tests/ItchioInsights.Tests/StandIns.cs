@@ -21,11 +21,41 @@ public sealed class StandIns : IDisposable
     public string AccountsFile => Path.Combine(_folder, "accounts.json");
     public string MetricsFile => Path.Combine(_folder, "metrics.json");
     public string PreferencesFile => Path.Combine(_folder, "preferences.json");
+
+    /// <summary>A phone with its own preferences file: a new install.</summary>
+    public Host.Phone NewPhone() => new(Path.Combine(_folder, Guid.NewGuid() + ".json"));
+
+    /// <summary>A new install signed in with the key, on the Games screen.</summary>
+    public Host.Phone SignedIn(string key)
+    {
+        PointAppAtStandIns();
+        var phone = NewPhone();
+        phone.Start();
+        phone.Run("tap SKIP");
+        phone.Run("tap I already have a Code");
+        phone.Run("type " + key);
+        phone.Run("tap CONTINUE");
+        return phone;
+    }
+
+    /// <summary>Runs the work with standard output captured and returns what it printed.</summary>
+    public static string Printed(Action work)
+    {
+        var before = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(TextWriter.Synchronized(output));
+        try { work(); }
+        finally { Console.SetOut(before); }
+        return output.ToString();
+    }
     public string ApiUrl { get; }
     public string MetricsUrl { get; }
 
     public StandIns()
     {
+        // The phone's network carries every request of the process, as in the phone stand-in,
+        // which installs it before the app's first request.
+        HttpClient.DefaultProxy = new Host.Network();
         File.Copy(Path.Combine(Repo, "stubs/ItchioApiServer/accounts.json"), AccountsFile);
         File.Copy(Path.Combine(Repo, "stubs/MetricsServer/metrics.json"), MetricsFile);
         _api = Stubs.ItchioApiServer.Create(["--urls", "http://127.0.0.1:0", "--data", AccountsFile]);

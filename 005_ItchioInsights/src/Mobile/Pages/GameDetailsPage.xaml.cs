@@ -1,4 +1,5 @@
 using Dev.Nordadex.Itchio.Models;
+using ItchioInsights.Interfaces;
 using ItchioInsights.Metrics.Models;
 using ItchioInsights.ViewModels;
 using Microsoft.Extensions.Logging;
@@ -11,15 +12,18 @@ namespace ItchioInsights.Mobile.Pages;
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class GameDetailsPage : ContentPage
 {
+    private readonly IAnalyticsService _analytics;
     private readonly GameDetailsViewModel _viewModel;
     private readonly ILogger<GameDetailsPage>? _logger;
 
     public GameDetailsPage(
+        IAnalyticsService analyticsService,
         GameDetailsViewModel viewModel,
         ILogger<GameDetailsPage>? logger = null)
     {
         InitializeComponent();
 
+        _analytics = analyticsService;
         _viewModel = viewModel ?? throw new ArgumentNullException(nameof(viewModel));
         _logger = logger;
 
@@ -30,6 +34,7 @@ public partial class GameDetailsPage : ContentPage
 
     protected override void OnAppearing()
     {
+        _analytics.TrackEventAsync("PAGE_GAME_DETAILS");
         base.OnAppearing();
         _logger?.LogInformation($"Navigated to GameDetailsPage");
 

@@ -1,0 +1,60 @@
+using Dev.Nordadex.Itchio.Models;
+using ItchioInsights.Interfaces;
+using ItchioInsights.Services;
+using Newtonsoft.Json;
+
+namespace ItchioInsights.Tests;
+
+public class SessionServiceTests
+{
+    readonly MemoryStorage _storage = new();
+    static readonly UserProfile Alice = new() { Info = new UserInfo { Id = 1001, UserName = "alice" } };
+
+    [Fact]
+    public void Create_takes_a_new_token_with_a_profile_only_and_the_store_persists_through_storage()
+    {
+        var sessions = new SessionService(_storage);
+
+        Assert.True(sessions.CreateSession("alice-key", Alice));
+        Assert.False(sessions.CreateSession("alice-key", Alice));
+        Assert.False(sessions.CreateSession("", Alice));
+        Assert.False(sessions.CreateSession("bob-key", null));
+        Assert.True(sessions.ActivateSession("alice-key"));
+
+        var reloaded = new SessionService(_storage);
+        Assert.Equal(1, reloaded.GetSessionsCount());
+        Assert.Equal("alice-key", reloaded.GetCurrentSessionId());
+        Assert.Equal("alice", reloaded.GetSession("alice-key").User.Info.UserName);
+    }
+
+    [Fact]
+    public void Activate_needs_a_stored_session_and_deactivate_and_delete_persist()
+    {
+        var sessions = new SessionService(_storage);
+        sessions.CreateSession("alice-key", Alice);
+
+        Assert.False(sessions.ActivateSession("bob-key"));
+        Assert.True(sessions.ActivateSession("alice-key"));
+        Assert.True(sessions.DeactivateCurrentSession());
+        Assert.Null(sessions.GetSession(sessions.GetCurrentSessionId()));
+        Assert.NotNull(new SessionService(_storage).GetSession("alice-key"));
+        Assert.True(sessions.DeleteSession("alice-key"));
+        Assert.Equal(0, new SessionService(_storage).GetSessionsCount());
+    }
+
+    sealed class MemoryStorage : IStorageService
+    {
+        readonly Dictionary<string, string> _values = new();
+
+        public void Save<T>(string key, T data) where T : class => _values[key] = JsonConvert.SerializeObject(data);
+
+        public bool Load<T>(string key, out T data) where T : class
+        {
+            data = _values.TryGetValue(key, out var raw) ? JsonConvert.DeserializeObject<T>(raw) : null;
+            return data != null;
+        }
+
+        public bool Contains(string key) => _values.ContainsKey(key);
+        public bool Remove(string key) => _values.Remove(key);
+    }
+}
