@@ -1,7 +1,6 @@
 using Dev.Nordadex.Itchio.Models;
 using ItchioInsights.Interfaces;
 using ItchioInsights.Services;
-using Newtonsoft.Json;
 
 namespace ItchioInsights.Tests;
 
@@ -40,21 +39,5 @@ public class SessionServiceTests
         Assert.NotNull(new SessionService(_storage).GetSession("alice-key"));
         Assert.True(sessions.DeleteSession("alice-key"));
         Assert.Equal(0, new SessionService(_storage).GetSessionsCount());
-    }
-
-    sealed class MemoryStorage : IStorageService
-    {
-        readonly Dictionary<string, string> _values = new();
-
-        public void Save<T>(string key, T data) where T : class => _values[key] = JsonConvert.SerializeObject(data);
-
-        public bool Load<T>(string key, out T data) where T : class
-        {
-            data = _values.TryGetValue(key, out var raw) ? JsonConvert.DeserializeObject<T>(raw) : null;
-            return data != null;
-        }
-
-        public bool Contains(string key) => _values.ContainsKey(key);
-        public bool Remove(string key) => _values.Remove(key);
     }
 }

@@ -48,6 +48,19 @@ public sealed class StandIns : IDisposable
         finally { Console.SetOut(before); }
         return output.ToString();
     }
+    int _metricsDownloads;
+
+    /// <summary>How many times the metrics bundle has been downloaded.</summary>
+    public int MetricsDownloads => _metricsDownloads;
+
+    /// <summary>Publishes a newer bundle: the metrics file's timestamp moves on.</summary>
+    public void PublishNewerMetrics()
+    {
+        var bundle = Metrics.Models.MetricsBundle.FromString(File.ReadAllText(MetricsFile));
+        bundle.Timestamp = (long.Parse(bundle.Timestamp) + 1).ToString();
+        File.WriteAllText(MetricsFile, bundle.ToJson());
+    }
+
     public string ApiUrl { get; }
     public string MetricsUrl { get; }
 
@@ -60,6 +73,11 @@ public sealed class StandIns : IDisposable
         File.Copy(Path.Combine(Repo, "stubs/MetricsServer/metrics.json"), MetricsFile);
         _api = Stubs.ItchioApiServer.Create(["--urls", "http://127.0.0.1:0", "--data", AccountsFile]);
         _metrics = Stubs.MetricsServer.Create(["--urls", "http://127.0.0.1:0", "--data", MetricsFile]);
+        _metrics.Use((context, next) =>
+        {
+            if (context.Request.Path.Value!.EndsWith("/download")) Interlocked.Increment(ref _metricsDownloads);
+            return next(context);
+        });
         ApiUrl = Start(_api) + "/api";
         MetricsUrl = Start(_metrics);
         PointAppAtStandIns();
