@@ -204,8 +204,27 @@ public sealed class Phone
 
     public string Screen()
     {
-        try { return Ui.Invoke(() => Screens.Render(Shell)); }
+        try { return Ui.Invoke(() => { ScrollCarousels(); return Screens.Render(Shell); }); }
         catch (Exception ex) { return $"[crash] drawing the screen: {ex.GetBaseException().Message}{Environment.NewLine}"; }
+    }
+
+    readonly HashSet<CarouselView> _scrolling = new();
+
+    /// <summary>Scrolls a carousel when the app asks, as the platform does.</summary>
+    void ScrollCarousels()
+    {
+        foreach (var carousel in Find<CarouselView>(CurrentPage).Where(_scrolling.Add))
+        {
+            carousel.Handler = new ElementHandler(Shell.Handler.MauiContext);
+            carousel.ScrollToRequested += (_, e) =>
+            {
+                var panels = carousel.ItemsSource?.Cast<object>().ToList() ?? [];
+                var index = e.Mode == ScrollToMode.Position ? e.Index : panels.IndexOf(e.Item);
+                if (index < 0 || index >= panels.Count) return;
+                carousel.Position = index;
+                carousel.CurrentItem = panels[index];
+            };
+        }
     }
 
     /// <summary>Answers the app's alerts as the phone's dialogs would, printing each.</summary>

@@ -1,4 +1,5 @@
 using System.Windows.Input;
+using ItchioInsights.Configuration;
 using ItchioInsights.Interfaces;
 using ItchioInsights.Mobile.Pages;
 
@@ -17,6 +18,11 @@ namespace ItchioInsights.ViewModels;
         public String AppCopyright => $"©\u00a02019-2024 Sample Author";
 
         public ICommand GoToPrivacy { get; private set; }
+
+        private async void OnPrivacy()
+        {
+            await _browser.Open(AppConfiguration.PrivacyUrl);
+        }
 
         #region Sign Out
 
@@ -74,6 +80,7 @@ namespace ItchioInsights.ViewModels;
             DoLogout = new Command(OnLogout);
             GoToShare = new Command(OnShare);
             GoToReview = new Command(OnReview);
+            GoToPrivacy = new Command(OnPrivacy);
             return Task.CompletedTask;
         }
     }
