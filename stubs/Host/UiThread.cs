@@ -66,7 +66,7 @@ public sealed class UiThread : SynchronizationContext, IDispatcher, IDispatcherP
         var end = Environment.TickCount64 + (long)timeout.TotalMilliseconds;
         while (Environment.TickCount64 < end)
         {
-            if (Volatile.Read(ref _open) <= 0 && Environment.TickCount64 - _lastWork > 150) return true;
+            if (Volatile.Read(ref _open) <= 0 && Environment.TickCount64 - _lastWork > 60) return true;
             Thread.Sleep(20);
         }
         return false;
