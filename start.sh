@@ -5,7 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 API_PORT=${ITCHIO_API_PORT:-5170}
 METRICS_PORT=${ITCHIO_METRICS_PORT:-5171}
-dotnet build ItchioInsights.slnx -v quiet -nologo "-clp:NoSummary;ErrorsOnly"
+if ! log=$(dotnet build ItchioInsights.slnx -v quiet -nologo 2>&1); then echo "$log"; exit 1; fi
 dotnet stubs/ItchioApiServer/bin/Debug/net10.0/ItchioApiServer.dll --urls "http://127.0.0.1:$API_PORT" \
     --data "${ITCHIO_API_DATA:-stubs/ItchioApiServer/accounts.json}" &
 API_PID=$!
