@@ -43,9 +43,6 @@ public class AboutTests(StandIns standIns) : IClassFixture<StandIns>
 
         var restarted = new Host.Phone(phone.PreferencesFile);
         Assert.StartsWith("== OnboardingPage", restarted.Start());
-        restarted.Run("tap SKIP");
-        restarted.Run("tap I already have a Code");
-        restarted.Run("type alice-key");
-        Assert.StartsWith("== GamesPage", restarted.Run("tap CONTINUE"));
+        Assert.StartsWith("== GamesPage", StandIns.SignIn(restarted, "alice-key"));
     }
 }

@@ -111,10 +111,7 @@ public class InsightsTests(StandIns standIns) : IClassFixture<StandIns>
 
             var fresh = standIns.NewPhone();
             fresh.Start();
-            fresh.Run("tap SKIP");
-            fresh.Run("tap I already have a Code");
-            fresh.Run("type alice-key");
-            fresh.Run("tap CONTINUE");
+            StandIns.SignIn(fresh, "alice-key");
             var printed = StandIns.Printed(() => fresh.Run("tap InsightsPage"));
             Assert.Contains("[alert] Error: Couldn't download the Insights. [OK]", printed);
             Assert.StartsWith("== InsightsPage", fresh.Run("tap Books"));

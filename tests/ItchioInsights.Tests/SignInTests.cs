@@ -85,7 +85,9 @@ public class SignInTests(StandIns standIns) : IClassFixture<StandIns>
         Environment.SetEnvironmentVariable("ITCHIO_API_URL", "http://127.0.0.1:9/api");
         try
         {
-            var games = Restarted(phone, "tap SKIP", "tap I already have a Code", "type alice-key", "tap CONTINUE");
+            var restarted = new Phone(phone.PreferencesFile);
+            restarted.Start();
+            var games = StandIns.SignIn(restarted, "alice-key");
 
             Assert.StartsWith("== GamesPage", games);
             Assert.Contains("#1001", games);
@@ -94,14 +96,6 @@ public class SignInTests(StandIns standIns) : IClassFixture<StandIns>
         {
             standIns.PointAppAtStandIns();
         }
-    }
-
-    static string Restarted(Phone phone, params string[] commands)
-    {
-        var restarted = new Phone(phone.PreferencesFile);
-        var screen = restarted.Start();
-        foreach (var command in commands) screen = restarted.Run(command);
-        return screen;
     }
 
     sealed class NoBrowser : IBrowser

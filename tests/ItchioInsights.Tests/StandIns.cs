@@ -31,11 +31,17 @@ public sealed class StandIns : IDisposable
         PointAppAtStandIns();
         var phone = NewPhone();
         phone.Start();
+        SignIn(phone, key);
+        return phone;
+    }
+
+    /// <summary>Signs in from the Onboarding screen with the key; returns the screen it ends on.</summary>
+    public static string SignIn(Host.Phone phone, string key)
+    {
         phone.Run("tap SKIP");
         phone.Run("tap I already have a Code");
         phone.Run("type " + key);
-        phone.Run("tap CONTINUE");
-        return phone;
+        return phone.Run("tap CONTINUE");
     }
 
     /// <summary>Runs the work with standard output captured and returns what it printed.</summary>

@@ -11,10 +11,7 @@ public class StartTests(StandIns standIns) : IClassFixture<StandIns>
         var phone = new Phone(standIns.PreferencesFile);
 
         Assert.StartsWith("== OnboardingPage", phone.Start());
-        phone.Run("tap SKIP");
-        phone.Run("tap I already have a Code");
-        phone.Run("type alice-key");
-        Assert.StartsWith("== GamesPage", phone.Run("tap CONTINUE"));
+        Assert.StartsWith("== GamesPage", StandIns.SignIn(phone, "alice-key"));
 
         var restarted = new Phone(standIns.PreferencesFile).Start();
 
