@@ -138,8 +138,7 @@ public class InsightsRulesTests(StandIns standIns) : IClassFixture<StandIns>
 
             Assert.False(storage.Contains("Keys/Dev/Nordadex/ItchioInsights/Metrics"));
             Assert.False(storage.Contains("Keys/Dev/Nordadex/ItchioInsights/Metrics/Timestamp"));
-            await Assert.ThrowsAsync<HttpRequestException>(() =>
-                new MetricsService(storage, new HttpClient(), new SentryAnalyticsService()).GetMetricsAsync(1, 1000));
+            Assert.Null(await new MetricsService(storage, new HttpClient(), new SentryAnalyticsService()).GetMetricsAsync(1, 1000));
         }
         finally
         {

@@ -81,11 +81,20 @@ internal class MetricsService : IMetricsService
 
     private async Task<MetricsBundle?> DownloadMetricsAsync()
     {
-        var response = await _httpClient.GetAsync(AppConfiguration.MetricsDownloadUrl);
-        var content = await response.Content.ReadAsByteArrayAsync();
-        var compressed = ZipHelperLib.ZipHelper.Unzip(content);
-        var deserialized = JsonConvert.DeserializeObject<MetricsBundle>(compressed);
-        return deserialized;
+        try
+        {
+            var response = await _httpClient.GetAsync(AppConfiguration.MetricsDownloadUrl);
+            var content = await response.Content.ReadAsByteArrayAsync();
+            var compressed = ZipHelperLib.ZipHelper.Unzip(content);
+            var deserialized = JsonConvert.DeserializeObject<MetricsBundle>(compressed);
+            return deserialized;
+        }
+        catch (Exception ex)
+        {
+            await _analytics.TrackExceptionAsync(ex);
+        }
+
+        return null;
     }
 
     private async Task<long?> GetRemoteMetricsTimestampAsync()
