@@ -93,7 +93,7 @@ namespace ItchioInsights.Mobile.Services
         }
         // At 100 ms per check, the loop makes about 150 checks before giving up, plus the time
         // spent in the awaits.
-        Thread.Sleep(100);
+        await Task.Delay(100);
       };
 
       // Null or empty metadata uses the overload without properties.
