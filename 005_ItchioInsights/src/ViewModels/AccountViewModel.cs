@@ -42,7 +42,7 @@ namespace ItchioInsights.ViewModels
 		async void setup()
 		{
 			Title = "Account";
-			_user = (await SessionManager.CurrentSession()).User.Info;
+			User = (await SessionManager.CurrentSession())?.User.Info;
 		}
 
 		// Have to be called after setup
