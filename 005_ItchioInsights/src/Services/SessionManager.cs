@@ -231,9 +231,9 @@ namespace ItchioInsights.Services
         public static async Task<bool> Clear()
         {
             Preferences.Remove(StoreKey);
-            // True means the key survived removal. The in-memory Store is not reset, and the next
+            // True means the key is gone. The in-memory Store is not reset, and the next
             // Load seeds an empty one.
-            return Preferences.ContainsKey(StoreKey);
+            return !Preferences.ContainsKey(StoreKey);
         }
     }
 }
