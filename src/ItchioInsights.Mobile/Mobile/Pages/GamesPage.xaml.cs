@@ -21,7 +21,7 @@ public partial class GamesPage : ContentPage {
     _viewModel = gamesViewModel;
 
     this.InitializeComponent();
-    colGames.ItemTemplate = new DataTemplate(new dg().LoadDataTemplate);
+    colGames.ItemTemplate = new DataTemplate(new GameItemTemplate().LoadDataTemplate);
     colGames.EmptyViewTemplate = new DataTemplate(LoadEmptyViewTemplate);
   }
 

@@ -7,7 +7,7 @@ namespace ItchioInsights.Mobile.Pages
 {
 	public partial class GamesPage
 	{
-		private sealed partial class dg
+		private sealed partial class GameItemTemplate
 		{
 			internal object LoadDataTemplate()
 			{
@@ -45,7 +45,7 @@ namespace ItchioInsights.Mobile.Pages
 					HasShadow = false,
 					IsClippedToBounds = true,
 					InputTransparent = true,
-					Margin = new Thickness(16d),
+					Margin = (Thickness)FindResource("Small"),
 					HeightRequest = (double)FindResource("szMedium"),
 					WidthRequest = (double)FindResource("szMedium"),
 				};
