@@ -137,9 +137,9 @@ namespace ItchioInsights.Services
         // Load the metrics from local device cache, returns true if succeded
         static bool LoadMetrics(out MetricsBundle metrics)
         {
-            if (Load<MetricsBundle>(MetricsKey, out var session))
+            if (Load<MetricsBundle>(MetricsKey, out var cached))
             {
-                metrics = session;
+                metrics = cached;
                 return true;
             }
             metrics = null;
@@ -149,9 +149,9 @@ namespace ItchioInsights.Services
         // Load the metrics timestamp from local device cache, returns true if succeded
         static bool LoadTimestamp(out DateTime? timestamp)
         {
-            if (Load<DateTime>(MetricsTimestampKey, out var session))
+            if (Load<DateTime>(MetricsTimestampKey, out var cached))
             {
-                timestamp = session;
+                timestamp = cached;
                 return true;
             }
             timestamp = null;

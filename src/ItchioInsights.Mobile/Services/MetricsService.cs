@@ -85,9 +85,8 @@ internal class MetricsService : IMetricsService
         {
             var response = await _httpClient.GetAsync(AppConfiguration.MetricsDownloadUrl);
             var content = await response.Content.ReadAsByteArrayAsync();
-            var compressed = ZipHelperLib.ZipHelper.Unzip(content);
-            var deserialized = JsonConvert.DeserializeObject<MetricsBundle>(compressed);
-            return deserialized;
+            var decompressed = ZipHelperLib.ZipHelper.Unzip(content);
+            return JsonConvert.DeserializeObject<MetricsBundle>(decompressed);
         }
         catch (Exception ex)
         {

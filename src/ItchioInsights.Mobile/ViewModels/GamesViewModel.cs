@@ -173,15 +173,15 @@ public class GamesViewModel : BaseViewModel
 		    if (snapshots == null)
 			    snapshots = new List<GameSnapshot>();
 
-		    bool shouldUpdate1 = snapshots.Count == 0;
-		    bool shouldUpdate2 = snapshots.Count > 0 &&
+		    bool isFirstSnapshot = snapshots.Count == 0;
+		    bool countsChanged = snapshots.Count > 0 &&
 		                         (newGameSnapshot.Views != snapshots.Last().Views || 
 		                          newGameSnapshot.Downloads != snapshots.Last().Downloads ||
 		                          newGameSnapshot.Purchases != snapshots.Last().Purchases);
-		    bool shouldUpdate3 = snapshots.Count > 0 &&
+		    bool dayPassed = snapshots.Count > 0 &&
 		         snapshots.Last().Timestamp + TimeSpan.FromDays(1) < newGameSnapshot.Timestamp;
 		    
-		    if (shouldUpdate1 || shouldUpdate2 || shouldUpdate3)
+		    if (isFirstSnapshot || countsChanged || dayPassed)
 			    snapshots.Add(newGameSnapshot);
 
 		    session.GameSnapshots[gameId] = snapshots;

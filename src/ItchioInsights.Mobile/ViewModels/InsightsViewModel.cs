@@ -415,9 +415,9 @@ namespace ItchioInsights.ViewModels
 
         protected static string Clean(string arg)
         {
-            const string AND = "&#039;";
+            const string EncodedApostrophe = "&#039;";
             string cleaned = arg;
-            cleaned = cleaned.Replace(AND, "'");
+            cleaned = cleaned.Replace(EncodedApostrophe, "'");
             if (cleaned.StartsWith("LÃ") &&
                 cleaned.EndsWith("VE"))
             {

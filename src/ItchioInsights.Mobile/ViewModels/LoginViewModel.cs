@@ -42,8 +42,8 @@ public class LoginViewModel : BaseViewModel
             if (_session.GetSession(AuthorizationToken) != null)
             {
                 //Session exist
-                var exist = _session.ActivateSession(AuthorizationToken);
-                if (exist)
+                var activated = _session.ActivateSession(AuthorizationToken);
+                if (activated)
                 {
                     await _navigation.SwapTo<GamesPage>();
                     return;
@@ -56,11 +56,11 @@ public class LoginViewModel : BaseViewModel
             {
                 try
                 {
-                    var session = _session.CreateSession(AuthorizationToken, request.Value);
-                    if (session)
+                    var created = _session.CreateSession(AuthorizationToken, request.Value);
+                    if (created)
                     {
-                        var newSession = _session.ActivateSession(AuthorizationToken);
-                        if (newSession)
+                        var activated = _session.ActivateSession(AuthorizationToken);
+                        if (activated)
                         {
                             await _navigation.SwapTo<GamesPage>();
                             return;

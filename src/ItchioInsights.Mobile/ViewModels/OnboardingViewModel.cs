@@ -40,20 +40,20 @@ public class OnboardingViewModel : BaseViewModel
     }
 
 
-    private async void OnCarouselItemChangedCommand(object c)
+    private async void OnCarouselItemChangedCommand(object parameter)
     {
         await MainThread.InvokeOnMainThreadAsync(() =>
         {
             try
             {
-                CarouselView? cc = c as CarouselView;
+                CarouselView? carousel = parameter as CarouselView;
                 object? lastItem = null;
-                foreach (var item in cc.ItemsSource)
+                foreach (var item in carousel.ItemsSource)
                 {
                     lastItem = item;
                 }
                 if (lastItem == null) { return; }
-                ReachedCarouselEnd = cc.CurrentItem == lastItem;
+                ReachedCarouselEnd = carousel.CurrentItem == lastItem;
             }
             catch (Exception ex)
             {
