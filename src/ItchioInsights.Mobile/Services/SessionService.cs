@@ -23,7 +23,6 @@ namespace ItchioInsights.Services;
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public bool CreateSession(string authToken, UserProfile userProfile)
         {
             if (_store is null)
@@ -61,7 +60,6 @@ namespace ItchioInsights.Services;
             return false;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public UserSession? GetSession(string sessionId)
         {
             if (_store is null)
@@ -87,7 +85,6 @@ namespace ItchioInsights.Services;
             return null;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public string GetCurrentSessionId()
         {
             if (_store is null)
@@ -98,7 +95,6 @@ namespace ItchioInsights.Services;
             return _store.CurrentSessionId;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public bool ActivateSession(string sessionId)
         {
             if (_store is null)
@@ -121,7 +117,6 @@ namespace ItchioInsights.Services;
             return false;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public bool DeactivateCurrentSession()
         {
             if (_store is null)
@@ -139,7 +134,6 @@ namespace ItchioInsights.Services;
             return true;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public int GetSessionsCount()
         {
             if (_store is null)
@@ -155,7 +149,6 @@ namespace ItchioInsights.Services;
             return _store.Sessions.Count;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public bool SaveCurrentSession()
         {
             if (_store is null)
@@ -172,7 +165,6 @@ namespace ItchioInsights.Services;
             return true;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public bool DeleteSession(string sessionId)
         {
             if (_store is null)

@@ -13,9 +13,9 @@ namespace ItchioInsights.ViewModels;
             _metrics = metricsService;
         }
 
-        public String AppVersion => $"{AppInfo.VersionString}";
-        public String AppName => $"{AppInfo.Name}";
-        public String AppCopyright => $"©\u00a02019-2024 Sample Author";
+        public String AppVersion => AppInfo.VersionString;
+        public String AppName => AppInfo.Name;
+        public String AppCopyright => "©\u00a02019-2024 Sample Author";
 
         public ICommand GoToPrivacy { get; private set; }
 

@@ -52,8 +52,7 @@ public class GameDetailsViewModel : BaseViewModel
 
         if (gameEarnings == null || gameEarnings.Length == 0)
         {
-	        var emptyList = new List<GameEarnings>();
-	        gameEarnings = emptyList.ToArray();
+	        gameEarnings = Array.Empty<GameEarnings>();
 	        
 	        game.Earnings = gameEarnings;
         }

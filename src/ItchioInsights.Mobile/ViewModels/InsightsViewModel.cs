@@ -377,7 +377,7 @@ namespace ItchioInsights.ViewModels
 
                 if (Microsoft.Maui.Networking.Connectivity.NetworkAccess != Microsoft.Maui.Networking.NetworkAccess.Internet)
                 {
-                    await ((Page)Shell.Current)?.DisplayAlert("Warning", "You're offline. Connect to the internet to make sure the insights are available and up-to-date.", "OK");
+                    await Shell.Current?.DisplayAlert("Warning", "You're offline. Connect to the internet to make sure the insights are available and up-to-date.", "OK");
                 }
             }
             catch (Exception ex)
@@ -389,7 +389,7 @@ namespace ItchioInsights.ViewModels
                 }
                 var properties = new Dictionary<string, string> { { "SOURCE", "InsightsViewModel" }, { "MSG", errorMessage } };
                 await _analytics.TrackExceptionAsync(ex, properties);
-                await ((Page)Shell.Current)?.DisplayAlert("Error", errorMessage, "OK");
+                await Shell.Current?.DisplayAlert("Error", errorMessage, "OK");
             }
             finally
             {

@@ -71,8 +71,8 @@ public class OnboardingViewModel : BaseViewModel
         this.Panels = new ObservableCollection<OnboardingPagePanel>()
         {
             new("img_logo_colored", "Welcome to Itch.io Insights!"),
-            new("pie_2", $"Itch.io Insights provides useful data, allowing Developers and Creators to make informed choices."),
-            new("pie", $"Itch.io Insights presents rich and detailed information about your creations on the Itch.io Platform."),
+            new("pie_2", "Itch.io Insights provides useful data, allowing Developers and Creators to make informed choices."),
+            new("pie", "Itch.io Insights presents rich and detailed information about your creations on the Itch.io Platform."),
         };
 
         return Task.CompletedTask;

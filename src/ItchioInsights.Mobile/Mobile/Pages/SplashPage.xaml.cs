@@ -5,7 +5,7 @@ namespace ItchioInsights.Mobile.Pages;
 
 public partial class SplashPage : ContentPage
 {
-	private readonly ItchioInsights.Interfaces.IAnalyticsService _analytics;
+	private readonly IAnalyticsService _analytics;
 	private readonly SplashViewModel _viewModel;
 	
 	public SplashPage(IAnalyticsService analyticsService, SplashViewModel viewModel)

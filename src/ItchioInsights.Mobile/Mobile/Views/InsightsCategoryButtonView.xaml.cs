@@ -15,42 +15,42 @@ public partial class InsightsCategoryButtonView : ContentView
     /// Defaults to a no-op so that a tile given no command still has a non-null Command for the
     /// full-size overlay Button it binds to. This one default instance is shared by every tile.
     /// </summary>
-    public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof (Command), typeof (Command), typeof (InsightsCategoryButtonView), (object) new Command((Action) (() => { })), BindingMode.TwoWay);
+    public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof (Command), typeof (Command), typeof (InsightsCategoryButtonView), new Command(() => { }), BindingMode.TwoWay);
     /// <summary>
     /// Shown in the MaterialIcons font inside the square. Empty leaves the square blank.
     /// </summary>
-    public static readonly BindableProperty IconProperty = BindableProperty.Create(nameof (Icon), typeof (string), typeof (InsightsCategoryButtonView), (object) "", BindingMode.TwoWay);
-    public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof (Text), typeof (string), typeof (InsightsCategoryButtonView), (object) "", BindingMode.TwoWay);
-    public static readonly BindableProperty DescriptionProperty = BindableProperty.Create(nameof (Description), typeof (string), typeof (InsightsCategoryButtonView), (object) "", BindingMode.TwoWay);
+    public static readonly BindableProperty IconProperty = BindableProperty.Create(nameof (Icon), typeof (string), typeof (InsightsCategoryButtonView), "", BindingMode.TwoWay);
+    public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof (Text), typeof (string), typeof (InsightsCategoryButtonView), "", BindingMode.TwoWay);
+    public static readonly BindableProperty DescriptionProperty = BindableProperty.Create(nameof (Description), typeof (string), typeof (InsightsCategoryButtonView), "", BindingMode.TwoWay);
 
     public Color Color
     {
       get => (Color) this.GetValue(InsightsCategoryButtonView.ColorProperty);
-      set => this.SetValue(InsightsCategoryButtonView.ColorProperty, (object) value);
+      set => this.SetValue(InsightsCategoryButtonView.ColorProperty, value);
     }
 
     public Command Command
     {
       get => (Command) this.GetValue(InsightsCategoryButtonView.CommandProperty);
-      set => this.SetValue(InsightsCategoryButtonView.CommandProperty, (object) value);
+      set => this.SetValue(InsightsCategoryButtonView.CommandProperty, value);
     }
 
     public string Icon
     {
       get => (string) this.GetValue(InsightsCategoryButtonView.IconProperty);
-      set => this.SetValue(InsightsCategoryButtonView.IconProperty, (object) value);
+      set => this.SetValue(InsightsCategoryButtonView.IconProperty, value);
     }
 
     public string Text
     {
       get => (string) this.GetValue(InsightsCategoryButtonView.TextProperty);
-      set => this.SetValue(InsightsCategoryButtonView.TextProperty, (object) value);
+      set => this.SetValue(InsightsCategoryButtonView.TextProperty, value);
     }
 
     public string Description
     {
       get => (string) this.GetValue(InsightsCategoryButtonView.DescriptionProperty);
-      set => this.SetValue(InsightsCategoryButtonView.DescriptionProperty, (object) value);
+      set => this.SetValue(InsightsCategoryButtonView.DescriptionProperty, value);
     }
 
     /// <summary>
