@@ -36,7 +36,7 @@ public partial class GameDetailsPage : ContentPage
     {
         _analytics.TrackEventAsync("PAGE_GAME_DETAILS");
         base.OnAppearing();
-        _logger?.LogInformation($"Navigated to GameDetailsPage");
+        _logger?.LogInformation("Navigated to GameDetailsPage");
 
         // Explicitly load data when the page appears
         if (_viewModel != null && _viewModel.SelectedGame != null)
